@@ -34,10 +34,11 @@ namespace ConsoleApplication2
 
             Console.WriteLine("Process started...");
             process = Process.Start(processInfo);
-            process.WaitForExit();
 
+            // Both pipes are drained before the wait, so a child that fills one can't block.
+            var errorOutput = process.StandardError.ReadToEndAsync();
             var standartOutput = process.StandardOutput.ReadToEnd();
-            var errorOutput = process.StandardError.ReadToEnd();
+            process.WaitForExit();
             exitCode = process.ExitCode;
 
             // Exit codes 0 and 259 both count as success. Any other code prints the captured
