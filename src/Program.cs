@@ -37,7 +37,7 @@ namespace ConsoleApplication2
 
             // Both pipes are drained before the wait, so a child that fills one can't block.
             var errorOutput = process.StandardError.ReadToEndAsync();
-            var standartOutput = process.StandardOutput.ReadToEnd();
+            var standardOutput = process.StandardOutput.ReadToEnd();
             process.WaitForExit();
             exitCode = process.ExitCode;
 
@@ -48,7 +48,7 @@ namespace ConsoleApplication2
             else
             {
                 Console.WriteLine("It looks like the driver is not installed. See for details:\n");
-                Console.WriteLine(standartOutput);
+                Console.WriteLine(standardOutput);
             }
 
             Console.WriteLine("ExitCode: " + exitCode, "ExecuteCommand");
