@@ -51,7 +51,7 @@ namespace ConsoleApplication2
                 Console.WriteLine(standardOutput);
             }
 
-            Console.WriteLine("ExitCode: " + exitCode, "ExecuteCommand");
+            Console.WriteLine("ExitCode: " + exitCode);
             process.Close();
         }
     }
